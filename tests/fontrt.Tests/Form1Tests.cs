@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Font_Info;
 using Xunit;
@@ -14,9 +18,46 @@ namespace fontrt.Tests
 
         static string Write(string text)
         {
-            string path = Path.GetTempFileName();
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".font");
             File.WriteAllText(path, text);
             return path;
+        }
+
+        // Calls a protected On... method of the control, which raises its event as Windows Forms does.
+        static void Raise(Control control, string on, EventArgs args)
+        {
+            control.GetType().GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { args });
+        }
+
+        // Runs start while a timer clicks, in turn, each named button on the modal dialog open on top,
+        // and closes any dialog still open after ten seconds. Returns each answered dialog's title and message.
+        static List<string> Answer(Action start, params string[] buttons)
+        {
+            var answered = new List<string>();
+            int ticks = 0;
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form open = Application.OpenForms.Cast<Form>().LastOrDefault();
+                    if (open == null)
+                        return;
+                    if (++ticks > 50)
+                    {
+                        open.Close();
+                        return;
+                    }
+                    Button button = open.Controls.OfType<Button>().FirstOrDefault(b => b.Enabled && answered.Count < buttons.Length && b.Text == buttons[answered.Count]);
+                    if (button == null)
+                        return;
+                    FieldInfo message = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    answered.Add(open.Text + ": " + message?.GetValue(open));
+                    open.BeginInvoke((Action)button.PerformClick);
+                };
+                timer.Start();
+                start();
+            }
+            return answered;
         }
 
         static string Shown(Form form, string name)
@@ -40,6 +81,49 @@ namespace fontrt.Tests
                 Assert.Equal("Height 2 bytes. Width 16 pixels. Total 68 bytes long.", Shown(form, "Label4"));
                 Assert.Equal("RGB16x16", Shown(form, "TextBox2"));
                 Assert.Equal("' colour comment\n", Shown(form, "RichTextBox1").Replace("\r", ""));
+            }
+        }
+    
+        [Fact]
+        public void Save_writes_the_new_name_on_the_name_line()
+        {
+            foreach (string font in new[] { Mono, Colour })
+            {
+                string path = Write(font);
+                using (var form = new Form1())
+                {
+                    form.Read_file(path);
+                    form.Controls.Find("TextBox2", true)[0].Text = "NewName";
+                    Answer(() => Raise(form.Controls.Find("Btn_save", true)[0], "OnClick", EventArgs.Empty), "Save", "OK");
+                }
+                string[] before = font.TrimEnd('\n').Split('\n');
+                before[font == Colour ? 1 : 0] = "NewName:";
+                Assert.Equal(before, File.ReadAllLines(path));
+            }
+        }
+
+        [Fact]
+        public void Dropped_file_is_read()
+        {
+            using (var form = new Form1())
+            {
+                var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { Write(Mono) }), 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+                Raise(form, "OnDragEnter", drop);
+                Assert.Equal(DragDropEffects.Copy, drop.Effect);
+                Raise(form, "OnDragDrop", drop);
+                Assert.Equal("Font is Mono with 1 items", Shown(form, "Label1"));
+                Assert.Equal("Font8x8", Shown(form, "TextBox2"));
+            }
+        }
+
+        [Fact]
+        public void Not_a_font_shows_something_went_wrong()
+        {
+            using (var form = new Form1())
+            {
+                string path = Write("hello\nworld\n");
+                Assert.Equal(new[] { "Sorry: Something went wrong" }, Answer(() => form.Read_file(path), "OK"));
+                Assert.Equal("Color or Mono", Shown(form, "Label1"));
             }
         }
     }
