@@ -275,6 +275,8 @@ namespace Font_Info
                 }
 
                 // get the data from file
+                _start = 0;
+                _end = 0;
                 for (int line_index = 0, loopTo = allLines.Count - 1; line_index <= loopTo; line_index++)
                 {
                     line = allLines[line_index];
@@ -320,6 +322,7 @@ namespace Font_Info
             }
             catch (Exception ex)
             {
+                file_name_s = null;
                 Interaction.MsgBox("Something went wrong", MsgBoxStyle.OkOnly, "Sorry");
             }
         }
@@ -342,7 +345,7 @@ namespace Font_Info
             {
                 if (SaveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    string[] lines = System.IO.File.ReadAllLines(SaveFileDialog1.FileName);
+                    string[] lines = System.IO.File.ReadAllLines(file_name_s);
 
                     if (!color_flag)
                         lines[0] = TextBox2.Text + ":";

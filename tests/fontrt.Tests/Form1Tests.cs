@@ -29,7 +29,8 @@ namespace fontrt.Tests
             control.GetType().GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { args });
         }
 
-        // Runs start while a timer clicks, in turn, each named button on the modal dialog open on top,
+        // Runs start while a timer clicks, in turn, each named button on the modal dialog open on top
+        // (or types a named full path into its file name box),
         // and closes any dialog still open after ten seconds. Returns each answered dialog's title and message.
         static List<string> Answer(Action start, params string[] buttons)
         {
@@ -47,12 +48,14 @@ namespace fontrt.Tests
                         open.Close();
                         return;
                     }
-                    Button button = open.Controls.OfType<Button>().FirstOrDefault(b => b.Enabled && answered.Count < buttons.Length && b.Text == buttons[answered.Count]);
-                    if (button == null)
+                    string next = answered.Count < buttons.Length ? buttons[answered.Count] : null;
+                    Control target = open.Controls.Cast<Control>().FirstOrDefault(c => c.Enabled && next != null
+                        && (c is Button ? c.Text == next : Path.IsPathRooted(next) && c.GetType() == typeof(ComboBox) && c.Text.EndsWith(".font")));
+                    if (target == null)
                         return;
                     FieldInfo message = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     answered.Add(open.Text + ": " + message?.GetValue(open));
-                    open.BeginInvoke((Action)button.PerformClick);
+                    open.BeginInvoke(target is Button ? (Action)((Button)target).PerformClick : () => target.Text = next);
                 };
                 timer.Start();
                 start();
@@ -89,16 +92,19 @@ namespace fontrt.Tests
         {
             foreach (string font in new[] { Mono, Colour })
             {
-                string path = Write(font);
+                // The mono font is saved over itself, the colour font under a new file name, which gets the loaded font.
+                string path = Write(font), saved = font == Mono ? path : Path.ChangeExtension(path, ".new.font");
                 using (var form = new Form1())
                 {
                     form.Read_file(path);
                     form.Controls.Find("TextBox2", true)[0].Text = "NewName";
-                    Answer(() => Raise(form.Controls.Find("Btn_save", true)[0], "OnClick", EventArgs.Empty), "Save", "OK");
+                    Answer(() => Raise(form.Controls.Find("Btn_save", true)[0], "OnClick", EventArgs.Empty), font == Mono ? new[] { "Save", "OK" } : new[] { saved, "Save" });
                 }
                 string[] before = font.TrimEnd('\n').Split('\n');
                 before[font == Colour ? 1 : 0] = "NewName:";
-                Assert.Equal(before, File.ReadAllLines(path));
+                Assert.Equal(before, File.ReadAllLines(saved));
+                if (saved != path)
+                    Assert.Equal(font, File.ReadAllText(path));
             }
         }
 
