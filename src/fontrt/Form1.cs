@@ -277,7 +277,7 @@ namespace Font_Info
                 // get the data from file
                 _start = 0;
                 _end = 0;
-                for (int line_index = 0, loopTo = allLines.Count - 1; line_index <= loopTo; line_index++)
+                for (int line_index = 0; line_index < allLines.Count; line_index++)
                 {
                     line = allLines[line_index];
                     if (line == "$asm")
@@ -290,7 +290,7 @@ namespace Font_Info
                     }
                 }
 
-                this.items = (int)Math.Round(_end - _start - 3d);
+                this.items = _end - _start - 3;
                 line = allLines[_start + 1].Remove(0, 4);
                 string[] parts = line.Split(',');
 
@@ -299,7 +299,7 @@ namespace Font_Info
                 int total = (int)Math.Round(Conversion.Val(parts[2]) * this.items + 4d);
                 Label4.Text = "Height " + Conversions.ToString(height) + " bytes. Width " + Conversions.ToString(width) + " pixels. Total " + Conversions.ToString(total) + " bytes long.";
 
-                for (int line_index = _end + 1, loopTo1 = allLines.Count - 1; line_index <= loopTo1; line_index++)
+                for (int line_index = _end + 1; line_index < allLines.Count; line_index++)
                     RichTextBox1.AppendText(allLines[line_index] + "\r\n");
 
                 if (allLines[0] == "'Color")
