@@ -60,7 +60,7 @@ namespace Font_Info
             // 
             // Button1
             // 
-            Button1.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, Conversions.ToByte(238));
+            Button1.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 238);
             Button1.ForeColor = Color.FromArgb(0, 192, 0);
             Button1.Location = new Point(288, 51);
             Button1.Name = "Button1";
@@ -84,7 +84,7 @@ namespace Font_Info
             // Label1
             // 
             Label1.AutoSize = true;
-            Label1.Font = new Font("Microsoft Sans Serif", 11f, FontStyle.Bold, GraphicsUnit.Point, Conversions.ToByte(238));
+            Label1.Font = new Font("Microsoft Sans Serif", 11f, FontStyle.Bold, GraphicsUnit.Point, 238);
             Label1.Location = new Point(12, 51);
             Label1.Name = "Label1";
             Label1.Size = new Size(119, 18);
@@ -103,7 +103,7 @@ namespace Font_Info
             // 
             // TextBox2
             // 
-            TextBox2.Font = new Font("Microsoft Sans Serif", 10f, FontStyle.Regular, GraphicsUnit.Point, Conversions.ToByte(238));
+            TextBox2.Font = new Font("Microsoft Sans Serif", 10f, FontStyle.Regular, GraphicsUnit.Point, 238);
             TextBox2.Location = new Point(106, 100);
             TextBox2.Name = "TextBox2";
             TextBox2.Size = new Size(94, 23);
@@ -148,7 +148,7 @@ namespace Font_Info
             // 
             // Btn_save
             // 
-            Btn_save.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, Conversions.ToByte(238));
+            Btn_save.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 238);
             Btn_save.ForeColor = Color.FromArgb(0, 192, 0);
             Btn_save.Location = new Point(288, 94);
             Btn_save.Name = "Btn_save";
@@ -297,7 +297,7 @@ namespace Font_Info
                 int height = (int)Math.Round(Conversion.Val(parts[0]));
                 int width = (int)Math.Round(Conversion.Val(parts[1]));
                 int total = (int)Math.Round(Conversion.Val(parts[2]) * this.items + 4d);
-                Label4.Text = "Height " + Conversions.ToString(height) + " bytes. Width " + Conversions.ToString(width) + " pixels. Total " + Conversions.ToString(total) + " bytes long.";
+                Label4.Text = "Height " + height + " bytes. Width " + width + " pixels. Total " + total + " bytes long.";
 
                 for (int line_index = _end + 1; line_index < allLines.Count; line_index++)
                     RichTextBox1.AppendText(allLines[line_index] + "\r\n");

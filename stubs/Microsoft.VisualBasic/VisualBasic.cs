@@ -10,19 +10,6 @@ namespace Microsoft.VisualBasic.CompilerServices
     public sealed class DesignerGeneratedAttribute : Attribute
     {
     }
-
-    public static class Conversions
-    {
-        public static byte ToByte(int Value)
-        {
-            return checked((byte)Value);
-        }
-
-        public static string ToString(int Value)
-        {
-            return Value.ToString();
-        }
-    }
 }
 
 namespace Microsoft.VisualBasic
