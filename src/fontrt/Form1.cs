@@ -19,7 +19,7 @@ namespace Font_Info
         {
             try
             {
-                if (disposing == true && components != null)
+                if (disposing && components != null)
                 {
                     components.Dispose();
                 }
@@ -223,7 +223,7 @@ namespace Font_Info
         internal LinkLabel LinkLabel1;
         #endregion
 
-        public Form1() : base()
+        public Form1()
         {
             DragDrop += Form1_DragDrop;
             DragEnter += Form1_DragEnter;
@@ -320,7 +320,7 @@ namespace Font_Info
                     TextBox2.Text = font_name;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 file_name_s = null;
                 Interaction.MsgBox("Something went wrong", MsgBoxStyle.OkOnly, "Sorry");
@@ -355,7 +355,7 @@ namespace Font_Info
                     System.IO.File.WriteAllLines(SaveFileDialog1.FileName, lines);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Interaction.MsgBox("Something went wrong", MsgBoxStyle.OkOnly, "Sorry");
             }
